@@ -1,4 +1,3 @@
-using Jalrinix.AttachmentManagement.Files;
 using Jalrinix.WorkList.CompanyListDatas;
 using Jalrinix.WorkList.ListDefine;
 using Jalrinix.WorkList.Settings;

@@ -11,7 +11,6 @@ using Volo.Abp.Domain.Services;
 using Volo.Abp.SimpleStateChecking;
 using Volo.Abp.Specifications;
 using Volo.Abp.Threading;
-using static Volo.Abp.Settings.SettingDefinition;
 
 namespace Jalrinix.WorkList.Plans
 {

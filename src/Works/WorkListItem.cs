@@ -1,4 +1,3 @@
-using Jalrinix.ExtendPropertyManagement.ExtendPropertyDefines;
 using Jalrinix.WorkList.ListOptions;
 using Jalrinix.WorkList.ListResult;
 using JetBrains.Annotations;

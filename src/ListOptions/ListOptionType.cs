@@ -1,0 +1,9 @@
+namespace Jalrinix.WorkList.ListOptions
+{
+    /// <summary>
+    /// 选项类型
+    /// </summary>
+    public enum ListOptionType
+    {
+    }
+}
