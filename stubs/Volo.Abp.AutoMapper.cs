@@ -57,6 +57,8 @@ namespace Volo.Abp.AutoMapper
 
     public class AutoMapperObjectMapper : IObjectMapper
     {
+        private readonly IMapper _mapper;
+
         public AutoMapperObjectMapper(IOptions<AbpAutoMapperOptions> options)
         {
             var configuration = new MapperConfiguration(cfg => cfg.AddMaps(options.Value.Assemblies));
@@ -66,14 +68,12 @@ namespace Volo.Abp.AutoMapper
                 ((global::AutoMapper.Internal.IGlobalConfiguration)configuration).AssertConfigurationIsValid(profileType.FullName);
             }
 
-            Mapper = configuration.CreateMapper();
+            _mapper = configuration.CreateMapper();
         }
-
-        public IMapper Mapper { get; }
 
         public object Map(Type sourceType, Type destinationType, object source)
         {
-            return Mapper.Map(source, sourceType, destinationType);
+            return _mapper.Map(source, sourceType, destinationType);
         }
     }
 

@@ -21,7 +21,17 @@ namespace Volo.Abp.MultiTenancy
         IDisposable Change(Guid? id);
     }
 
-    public class CurrentTenant : ICurrentTenant, ISingletonDependency
+    public class CurrentTenant : AsyncLocalId, ICurrentTenant, ISingletonDependency
+    {
+    }
+}
+
+namespace Volo.Abp
+{
+    /// <summary>
+    /// An id of the current async flow (the tenant, the user), changed for a scope and then restored.
+    /// </summary>
+    public abstract class AsyncLocalId
     {
         private readonly AsyncLocal<Guid?> _id = new AsyncLocal<Guid?>();
 

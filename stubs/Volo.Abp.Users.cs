@@ -1,7 +1,6 @@
 // Stand-in for Volo.Abp.Users.Abstractions (ABP's current user), which NuGet does not serve here.
 // The host (the example, a test) signs a user in for a scope with Change.
 using System;
-using System.Threading;
 using Volo.Abp.DependencyInjection;
 
 namespace Volo.Abp.Users
@@ -16,17 +15,7 @@ namespace Volo.Abp.Users
         IDisposable Change(Guid? id);
     }
 
-    public class CurrentUser : ICurrentUser, ISingletonDependency
+    public class CurrentUser : AsyncLocalId, ICurrentUser, ISingletonDependency
     {
-        private readonly AsyncLocal<Guid?> _id = new AsyncLocal<Guid?>();
-
-        public Guid? Id => _id.Value;
-
-        public IDisposable Change(Guid? id)
-        {
-            var parent = _id.Value;
-            _id.Value = id;
-            return new DisposeAction(() => _id.Value = parent);
-        }
     }
 }

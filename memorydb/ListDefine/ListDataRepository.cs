@@ -24,7 +24,7 @@ public class ListDataRepository : MemoryDbRepository<ListData, Guid>, IListDataR
         var query = Filter((await GetQueryableAsync()).Where(x => x.EntityTypeName == entityTypeName && x.EntityId == entityId), filter)
             .WhereIf(businessName != null, x => x.BusinessName == businessName);
         var result = new List<ListDataWithDetails>();
-        foreach (var list in query.SortAndPage(null, "CreationTime desc", 0, int.MaxValue))
+        foreach (var list in query.OrderByDescending(x => x.CreationTime))
         {
             result.Add(await WithItemsAsync(list));
         }
