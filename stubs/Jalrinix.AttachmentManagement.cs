@@ -59,8 +59,6 @@ namespace Jalrinix.AttachmentManagement.Attachments
 
         Task<Attachment> FindAsync(Guid id);
 
-        Task<Attachment> FindByTokenAsync(string fileToken);
-
         /// <summary>
         /// Deletes the attachment together with all its links.
         /// </summary>
@@ -102,14 +100,6 @@ namespace Jalrinix.AttachmentManagement.Attachments
             lock (_attachments)
             {
                 return Task.FromResult(_attachments.FirstOrDefault(a => a.Id == id));
-            }
-        }
-
-        public Task<Attachment> FindByTokenAsync(string fileToken)
-        {
-            lock (_attachments)
-            {
-                return Task.FromResult(_attachments.FirstOrDefault(a => a.FileToken == fileToken));
             }
         }
 

@@ -146,11 +146,7 @@ namespace Jalrinix.WorkList.CompanyListDatas
         /// </summary>
         [NotMapped]
         public virtual IEnumerable<Attachment> Attachments { get; set; }
-        /// <summary>
-        /// Holds the name of CompanyListData, not of this item type. Attachment calls in the
-        /// manager use typeof(CompanyListDataItem) instead.
-        /// </summary>
-        public static string FullName = typeof(CompanyListData).FullName;
+        public static string FullName = typeof(CompanyListDataItem).FullName;
 
 
         public virtual ExtraPropertyDictionary ExtraProperties { get; set; }

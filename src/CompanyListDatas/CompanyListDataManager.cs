@@ -127,9 +127,8 @@ namespace Jalrinix.WorkList.CompanyListDatas
                 if (item.CopyFromDataId != null)
                 {
                     var copyFromData = await _companyListDataRepository.FindAsync(item.CopyFromDataId.Value);
-                    // Throws if the copy-source list has been deleted, because FindAsync then
-                    // returns null.
-                    item.CopyFromDataName = copyFromData.Name;
+                    // Stays null if the copy-source list has been deleted.
+                    item.CopyFromDataName = copyFromData?.Name;
                 }
 
                 item.Attachments = await GetAttachmentsAsync(item);
@@ -170,14 +169,14 @@ namespace Jalrinix.WorkList.CompanyListDatas
         }
 
         /// <summary>
-        /// Deletes each attachment found by token; unknown tokens are skipped. The item argument is
-        /// not used to limit which attachments are deleted.
+        /// Deletes each of the item's attachments found by token; tokens the item does not hold are
+        /// skipped.
         /// </summary>
         public async Task RemoveAttachmentAsync(CompanyListDataItem item, params string[] fileTokens)
         {
             foreach (var token in fileTokens)
             {
-                var att = await _attachmentManager.FindByTokenAsync(token);
+                var att = (await GetAttachmentsAsync(item)).FirstOrDefault(x => x.FileToken == token);
                 if (att != null)
                 {
                     await _attachmentManager.DeleteAsync(att.Id);
@@ -209,14 +208,13 @@ namespace Jalrinix.WorkList.CompanyListDatas
         }
 
         /// <summary>
-        /// Same as the item overload: deletion is by token alone, and listData does not restrict
-        /// it.
+        /// Same as the item overload: only the list's own attachments are deleted by token.
         /// </summary>
         public async Task RemoveAttachmentAsync(CompanyListData listData, params string[] fileTokens)
         {
             foreach (var token in fileTokens)
             {
-                var att = await this._attachmentManager.FindByTokenAsync(token);
+                var att = (await GetAttachmentsAsync(listData)).FirstOrDefault(x => x.FileToken == token);
                 if (att != null)
                 {
                     await this._attachmentManager.DeleteAsync(att.Id);

@@ -138,11 +138,11 @@ public class ListDataManager :
     /// <param name="fileTokens"></param>
     public async Task RemoveAttachmentAsync(ListDataItem item, params string[] fileTokens)
     {
-        // Deletes the attachment files themselves by token, not only their link to this item;
-        // unknown tokens are skipped. The item parameter is not used.
+        // Deletes the item's attachment files themselves by token, not only their link to this
+        // item; tokens the item does not hold are skipped.
         foreach (var fileToken in fileTokens)
         {
-            var file = await _attachmentManager.FindByTokenAsync(fileToken);
+            var file = (await GetAttachmentsAsync(item)).FirstOrDefault(x => x.FileToken == fileToken);
             if (file != null)
             {
                 await _attachmentManager.DeleteAsync(file.Id);

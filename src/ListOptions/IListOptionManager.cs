@@ -19,7 +19,7 @@ namespace Jalrinix.WorkList.ListOptions
         /// Synchronous: it only adds the item to the option in memory. isOther marks a free-text
         /// "other" answer.
         /// </summary>
-        ListOptionItem AddItem(ListOption option, string label, string value, Guid? parentId = null, bool isOther = false, ListResultType dataType = default);
+        ListOptionItem AddItem(ListOption option, string label, string value, Guid? parentId = null, bool isOther = false, ListResultType dataType = ListResultType.String);
 
         /// <summary>
         /// Adds each name/value pair as an item and returns the option.

@@ -28,6 +28,11 @@ public class CompanyListDataManagerTests : WorkListTestBase
         var attachment = Assert.Single(details.Items.First().Attachments);
         Assert.Equal("t1", attachment.FileToken);
         Assert.Empty(details.Items.Last().Attachments);
+
+        // The copy shares the template's token; removing it from the copy item leaves the template's file.
+        await manager.RemoveAttachmentAsync(details.Items.First(), "t1");
+        Assert.Empty(await manager.GetAttachmentsAsync(details.Items.First()));
+        Assert.Single(await GetRequiredService<IListDataManager>().GetAttachmentsAsync(first));
     }
 
     [Fact]
@@ -46,6 +51,9 @@ public class CompanyListDataManagerTests : WorkListTestBase
         Assert.Equal("sop.pdf", Assert.Single(details.List.Attachments).FileName);
         Assert.Equal("源清单", Assert.Single(details.Items).CopyFromDataName);
         Assert.Null(await manager.FindWithDetailsAsync(Guid.NewGuid()));
+
+        await lists.DeleteAsync(source);
+        Assert.Null(Assert.Single((await manager.FindWithDetailsAsync(list.Id)).Items).CopyFromDataName);
     }
 
     [Fact]
@@ -62,6 +70,9 @@ public class CompanyListDataManagerTests : WorkListTestBase
 
         await manager.LinkAttachmentToItemAsync(item, new Attachment(Guid.NewGuid(), "t1", "a.png", "image/png", 10));
         await manager.LinkAttachmentToSopAsync(list, new Attachment(Guid.NewGuid(), "t2", "b.png", "image/png", 10));
+        // Each overload deletes only its own argument's attachments.
+        await manager.RemoveAttachmentAsync(list, "t1");
+        await manager.RemoveAttachmentAsync(item, "t2");
         Assert.Single(await manager.GetAttachmentsAsync(item));
         Assert.Single(await manager.GetAttachmentsAsync(list));
 

@@ -55,7 +55,7 @@ public class ListDataManagerTests : WorkListTestBase
     {
         var (template, first, _) = await CreateTemplateAsync();
         var manager = GetRequiredService<IListDataManager>();
-        await manager.LinkAttachmentToItemAsync(first, new Attachment(Guid.NewGuid(), "t1", "a.png", "image/png", 10));
+        var attachment = await manager.LinkAttachmentToItemAsync(first, new Attachment(Guid.NewGuid(), "t1", "a.png", "image/png", 10));
         var workLists = GetRequiredService<IWorkListRepository>();
         var workList = await workLists.InsertAsync(new Works.WorkList(Guid.NewGuid(), "点检", DateTime.Now, DateTime.Now, null, listDataId: template.Id));
 
@@ -66,7 +66,7 @@ public class ListDataManagerTests : WorkListTestBase
         await manager.RemoveListAsync(template.Id);
         Assert.Null(await GetRequiredService<IListDataRepository>().FindAsync(template.Id));
         Assert.Empty(await GetRequiredService<IListDataItemRepository>().GetListAsync(template.Id));
-        Assert.Null(await GetRequiredService<IAttachmentManager>().FindByTokenAsync("t1"));
+        Assert.Null(await GetRequiredService<IAttachmentManager>().FindAsync(attachment.Id));
     }
 
     [Fact]

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Jalrinix.WorkList.ListOptions;
+using Jalrinix.WorkList.ListResult;
 using Volo.Abp;
 using Xunit;
 
@@ -29,7 +30,8 @@ public class ListOptionManagerTests : WorkListTestBase
         // A detached copy, as a caller loads it: only a save makes its items the stored ones.
         var option = new ListOption(id, "是否");
 
-        Assert.Equal("是", manager.AddItem(option, "是", "1").Label);
+        var added = manager.AddItem(option, "是", "1");
+        Assert.Equal(("是", ListResultType.String), (added.Label, added.DataType));
         Assert.Null(manager.AddItem(option, "是", "2"));
         await manager.AddItemsAsync(option, new List<NameValue> { new NameValue("否", "0"), new NameValue("是", "3") });
 
