@@ -66,7 +66,14 @@ namespace Jalrinix.AttachmentManagement.Attachments
 
         Task LinkEntityAsync(Guid attachmentId, string entityTypeName, string entityId);
 
+        /// <summary>
+        /// Removes one link; the attachment and its other links stay.
+        /// </summary>
+        Task UnlinkEntityAsync(Guid attachmentId, string entityTypeName, string entityId);
+
         Task<List<AttachmentEntityLink>> GetListByEntityAsync(string entityTypeName, string entityId);
+
+        Task<List<AttachmentEntityLink>> GetListByAttachmentAsync(Guid attachmentId);
     }
 
     public class AttachmentManager : IAttachmentManager, ISingletonDependency
@@ -129,6 +136,24 @@ namespace Jalrinix.AttachmentManagement.Attachments
             }
 
             return Task.CompletedTask;
+        }
+
+        public Task UnlinkEntityAsync(Guid attachmentId, string entityTypeName, string entityId)
+        {
+            lock (_attachments)
+            {
+                _links.RemoveAll(l => l.File.Id == attachmentId && l.EntityTypeName == entityTypeName && l.EntityId == entityId);
+            }
+
+            return Task.CompletedTask;
+        }
+
+        public Task<List<AttachmentEntityLink>> GetListByAttachmentAsync(Guid attachmentId)
+        {
+            lock (_attachments)
+            {
+                return Task.FromResult(_links.Where(l => l.File.Id == attachmentId).ToList());
+            }
         }
 
         public Task<List<AttachmentEntityLink>> GetListByEntityAsync(string entityTypeName, string entityId)

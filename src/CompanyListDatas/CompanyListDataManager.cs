@@ -169,8 +169,8 @@ namespace Jalrinix.WorkList.CompanyListDatas
         }
 
         /// <summary>
-        /// Deletes each of the item's attachments found by token; tokens the item does not hold are
-        /// skipped.
+        /// Removes the item's link to each attachment found by token, and deletes the attachment
+        /// once nothing else links it; tokens the item does not hold are skipped.
         /// </summary>
         public async Task RemoveAttachmentAsync(CompanyListDataItem item, params string[] fileTokens)
         {
@@ -179,7 +179,11 @@ namespace Jalrinix.WorkList.CompanyListDatas
                 var att = (await GetAttachmentsAsync(item)).FirstOrDefault(x => x.FileToken == token);
                 if (att != null)
                 {
-                    await _attachmentManager.DeleteAsync(att.Id);
+                    await _attachmentManager.UnlinkEntityAsync(att.Id, typeof(CompanyListDataItem).FullName, item.GetEntityId());
+                    if ((await _attachmentManager.GetListByAttachmentAsync(att.Id)).Count == 0)
+                    {
+                        await _attachmentManager.DeleteAsync(att.Id);
+                    }
                 }
             }
         }
@@ -208,7 +212,7 @@ namespace Jalrinix.WorkList.CompanyListDatas
         }
 
         /// <summary>
-        /// Same as the item overload: only the list's own attachments are deleted by token.
+        /// Same as the item overload: only the list's own links are removed by token.
         /// </summary>
         public async Task RemoveAttachmentAsync(CompanyListData listData, params string[] fileTokens)
         {
@@ -217,7 +221,11 @@ namespace Jalrinix.WorkList.CompanyListDatas
                 var att = (await GetAttachmentsAsync(listData)).FirstOrDefault(x => x.FileToken == token);
                 if (att != null)
                 {
-                    await this._attachmentManager.DeleteAsync(att.Id);
+                    await this._attachmentManager.UnlinkEntityAsync(att.Id, typeof(CompanyListData).FullName, listData.GetEntityId());
+                    if ((await this._attachmentManager.GetListByAttachmentAsync(att.Id)).Count == 0)
+                    {
+                        await this._attachmentManager.DeleteAsync(att.Id);
+                    }
                 }
             }
         }

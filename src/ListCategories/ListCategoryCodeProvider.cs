@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.MultiTenancy;
@@ -24,14 +25,14 @@ public class ListCategoryCodeProvider :
 
     public async Task<string> GetNextAsync(Guid? tenantId = null)
     {
-        // The count is taken within the given tenant; a null tenantId switches to the host side.
+        // The codes are read within the given tenant; a null tenantId switches to the host side.
         using (CurrentTenant.Change(tenantId))
         {
-            var count = await _listCategorieRepository.TotalCountAsync();
-            // The next code is count + 1 padded to five digits, e.g. 41 categories give "00042".
-            // Counts above 99999 give longer codes, and deletions or concurrent calls can repeat a
-            // code.
-            return (count + 1).ToString().PadLeft(5, '0');
+            var codes = (await _listCategorieRepository.GetListAllAsync()).Select(x => long.TryParse(x.Code, out var code) ? code : 0);
+            // The next code is the highest numeric code + 1 padded to five digits, e.g. "00041" gives
+            // "00042", so a deleted category does not bring back a code in use. Codes above 99999 are
+            // longer, and concurrent calls can repeat a code.
+            return (codes.DefaultIfEmpty().Max() + 1).ToString().PadLeft(5, '0');
         }
     }
 }

@@ -138,14 +138,18 @@ public class ListDataManager :
     /// <param name="fileTokens"></param>
     public async Task RemoveAttachmentAsync(ListDataItem item, params string[] fileTokens)
     {
-        // Deletes the item's attachment files themselves by token, not only their link to this
-        // item; tokens the item does not hold are skipped.
+        // Removes the item's link to each attachment found by token, and deletes the attachment
+        // once nothing else links it; tokens the item does not hold are skipped.
         foreach (var fileToken in fileTokens)
         {
             var file = (await GetAttachmentsAsync(item)).FirstOrDefault(x => x.FileToken == fileToken);
             if (file != null)
             {
-                await _attachmentManager.DeleteAsync(file.Id);
+                await _attachmentManager.UnlinkEntityAsync(file.Id, ListDataItem.FullTypeName, item.GetEntityId());
+                if ((await _attachmentManager.GetListByAttachmentAsync(file.Id)).Count == 0)
+                {
+                    await _attachmentManager.DeleteAsync(file.Id);
+                }
             }
         }
     }

@@ -76,9 +76,15 @@ public class CompanyListDataManagerTests : WorkListTestBase
         Assert.Single(await manager.GetAttachmentsAsync(item));
         Assert.Single(await manager.GetAttachmentsAsync(list));
 
+        // The item's attachment is also linked to the list: each removal drops one link, and the
+        // last one deletes the attachment.
+        var shared = Assert.Single(await manager.GetAttachmentsAsync(item));
+        await manager.LinkAttachmentToSopAsync(list, shared);
         await manager.RemoveAttachmentAsync(item, "t1");
         await manager.RemoveAttachmentAsync(list, "t2");
         Assert.Empty(await manager.GetAttachmentsAsync(item));
-        Assert.Empty(await manager.GetAttachmentsAsync(list));
+        Assert.Same(shared, Assert.Single(await manager.GetAttachmentsAsync(list)));
+        await manager.RemoveAttachmentAsync(list, "t1");
+        Assert.Null(await GetRequiredService<IAttachmentManager>().FindAsync(shared.Id));
     }
 }

@@ -44,10 +44,14 @@ public class ListDataManagerTests : WorkListTestBase
         Assert.Same(stored, again);
         Assert.Equal("a.png", Assert.Single(await manager.GetAttachmentsAsync(second)).FileName);
 
+        // Removing the shared attachment from one item leaves it on the other; the last removal deletes it.
         await manager.RemoveAttachmentAsync(first, "t1", "unknown");
-
         Assert.Empty(await manager.GetAttachmentsAsync(first));
+        Assert.Same(stored, Assert.Single(await manager.GetAttachmentsAsync(second)));
+
+        await manager.RemoveAttachmentAsync(second, "t1");
         Assert.Empty(await manager.GetAttachmentsAsync(second));
+        Assert.Null(await GetRequiredService<IAttachmentManager>().FindAsync(id));
     }
 
     [Fact]
@@ -70,15 +74,19 @@ public class ListDataManagerTests : WorkListTestBase
     }
 
     [Fact]
-    public async Task RemoveListItem_removes_that_item_only()
+    public async Task RemoveListItem_removes_that_item_only_and_keeps_an_attachment_it_shares()
     {
         var (template, first, second) = await CreateTemplateAsync();
         var manager = GetRequiredService<IListDataManager>();
+        var shared = await manager.LinkAttachmentToItemAsync(first, new Attachment(Guid.NewGuid(), "t1", "a.png", "image/png", 10));
+        await manager.LinkAttachmentToItemAsync(second, shared);
 
         await manager.RemoveListItemAsync(first.Id);
         await manager.RemoveListItemAsync(Guid.NewGuid());
 
-        Assert.Equal(second.Id, Assert.Single(await manager.FindItemsAsync(template.Id)).Id);
+        var left = Assert.Single(await manager.FindItemsAsync(template.Id));
+        Assert.Equal(second.Id, left.Id);
+        Assert.Equal("a.png", Assert.Single(left.Attachments).FileName);
     }
 
     [Fact]

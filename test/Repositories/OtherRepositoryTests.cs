@@ -33,10 +33,13 @@ public class OtherRepositoryTests : WorkListTestBase
     {
         var repo = GetRequiredService<IListCategoryRepository>();
         var codes = GetRequiredService<IListCategoryCodeProvider>();
-        await repo.InsertAsync(new ListCategory(Guid.NewGuid(), await codes.GetNextAsync(), "a", null));
+        var a = await repo.InsertAsync(new ListCategory(Guid.NewGuid(), await codes.GetNextAsync(), "a", null));
         await repo.InsertAsync(new ListCategory(Guid.NewGuid(), await codes.GetNextAsync(), "b", null));
 
         Assert.Equal("00001", await codes.GetNextAsync(Guid.NewGuid()));
+        Assert.Equal("00003", await codes.GetNextAsync());
+        // A deleted category does not bring back the code that "b" holds.
+        await repo.DeleteAsync(a);
         Assert.Equal("00003", await codes.GetNextAsync());
     }
 
