@@ -15,9 +15,9 @@ namespace Jalrinix.WorkList.Works
     public class WorkListItemResult : FullAuditedAggregateRoot<Guid>
     {
         /// <summary>
-        /// Hides the inherited static FullName so callers get this type's full name.
+        /// The full name of this type.
         /// </summary>
-        public static new string FullName => typeof(WorkListItemResult).FullName;
+        public static string FullName => typeof(WorkListItemResult).FullName;
         /// <summary>
         /// Type name under which extra properties of this entity are keyed; it matches FullName.
         /// </summary>
