@@ -13,14 +13,14 @@ public class ListCategoryCodeProvider :
     IListCategoryCodeProvider,
     ITransientDependency
 {
-    private readonly IListCategoryRepository _listCategorieRepository;
+    private readonly IListCategoryRepository _listCategoryRepository;
 
     public ICurrentTenant CurrentTenant { get; set; }
 
     public ListCategoryCodeProvider(
         IListCategoryRepository listCategories)
     {
-        _listCategorieRepository = listCategories;
+        _listCategoryRepository = listCategories;
     }
 
     public async Task<string> GetNextAsync(Guid? tenantId = null)
@@ -28,7 +28,7 @@ public class ListCategoryCodeProvider :
         // The codes are read within the given tenant; a null tenantId switches to the host side.
         using (CurrentTenant.Change(tenantId))
         {
-            var codes = (await _listCategorieRepository.GetListAllAsync()).Select(x => long.TryParse(x.Code, out var code) ? code : 0);
+            var codes = (await _listCategoryRepository.GetListAllAsync()).Select(x => long.TryParse(x.Code, out var code) ? code : 0);
             // The next code is the highest numeric code + 1 padded to five digits, e.g. "00041" gives
             // "00042", so a deleted category does not bring back a code in use. Codes above 99999 are
             // longer, and concurrent calls can repeat a code.
