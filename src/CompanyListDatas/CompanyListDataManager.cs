@@ -144,8 +144,7 @@ namespace Jalrinix.WorkList.CompanyListDatas
         public async Task<List<Attachment>> GetAttachmentsAsync(CompanyListDataItem item)
         {
             var list = await _attachmentManager.GetListByEntityAsync(typeof(CompanyListDataItem).FullName, item.GetEntityId());
-            var atts = list.Select(x => x.File).ToList();
-            return atts;
+            return list.Select(x => x.File).ToList();
         }
 
         /// <summary>
@@ -191,8 +190,7 @@ namespace Jalrinix.WorkList.CompanyListDatas
         public async Task<List<Attachment>> GetAttachmentsAsync(CompanyListData listData)
         {
             var list = await this._attachmentManager.GetListByEntityAsync(typeof(CompanyListData).FullName, listData.GetEntityId());
-            var atts = list.Select(x => x.File).ToList();
-            return atts;
+            return list.Select(x => x.File).ToList();
         }
 
         public async Task<Attachment> LinkAttachmentToSopAsync(CompanyListData listData, Attachment attachment)

@@ -65,8 +65,7 @@ public class ListOptionManager :
         }
 
         // Only this batch method persists the option; AddItem leaves saving to the caller.
-        option = await _listOptionRepository.UpdateAsync(option);
-        return option;
+        return await _listOptionRepository.UpdateAsync(option);
     }
 
     /// <summary>
